@@ -40,7 +40,7 @@ public class TimeManager : MonoBehaviour
 			lastTimeString = PlayerPrefs.GetString("lastTimeData");
 			lastTimeLong = System.Convert.ToInt64( lastTimeString );
 			lastLevelUpTimeString = PlayerPrefs.GetString("lastLevelUpTimeData");
-			lastLevelUpTimeLong = System.Convert.ToInt64( lastTimeString );
+			lastLevelUpTimeLong = System.Convert.ToInt64( lastLevelUpTimeString );
 
 			magicalTimeNo = PlayerPrefs.GetInt("KEY_MAGICAL_TIME");
 
