@@ -41,7 +41,7 @@ public static class Player
 		for (int i = 0; i < n && !Engine.quitting; i++) Engine.Frame();
 	}
 
-	static void Say(string line) { Engine.Output(line); }
+	static void Say(string line) { Debug.Log(line); }
 
 	public static void Run(string line)
 	{

@@ -104,13 +104,13 @@ public static class Scenes
 	{
 		GameObject model = Obj(name);
 		Add<Animator>(model);
-		GameObject body = Obj("BODY", model, 0, 0.25f, 0);
-		body.transform.localScale = new Vector3(0.3f, 0.5f, 0.3f);
+		GameObject body = Obj("BODY", model, 0, 0.4f, 0);
+		body.transform.localScale = new Vector3(0.4f, 0.8f, 0.4f);
 		Add<Renderer>(body);
 		if (touchable) Add<Collider>(body);
 		GameObject head = Obj("head", Obj("neck", Obj("spine", Obj("hips", Obj("metarig", model), 0, 0.2f, 0))), 0, 0.3f, 0);
 		Obj("nose", head, 0, 0, 0.05f);
-		Obj("camTarget", head, 0, 0, 0.3f);
+		Obj("camTarget", head, 0, 0, 0);
 		Obj("aimingTarget", head, 0, 0.15f, 0);
 		return model;
 	}
@@ -288,6 +288,9 @@ public static class Scenes
 		Add<Renderer>(tvScreen);
 		Add<WebImageTexture>(tvScreen).siteValue = 3;
 		Touchable(Obj("Switch", null, -3, 3, 10), 0.5f, 0.5f, 0.2f);
+		GameObject sky = Obj("SkyWindow", null, 6.9f, 4, 0);
+		Add<Renderer>(sky);
+		Add<UVScroll>(sky);
 		GameObject pockleFolder = Obj("PockleFolder");
 		GameObject foodFolder = Obj("FoodFolder");
 
@@ -432,6 +435,8 @@ public static class Scenes
 		item.ConfirmExchnage = ConfirmWindow(ui);
 		item.NovelPanel = text.NovelPanel;
 		item.RainbowScreen = Inactive(Obj("RainbowScreen", ui));
+		Add<UITexture>(item.RainbowScreen);
+		Add<UVColorChange>(item.RainbowScreen);
 		item.compass_mat_normal = Mat("compass_normal");
 		item.compass_mat_silver = Mat("compass_silver");
 		item.compass_mat_gold = Mat("compass_gold");
@@ -600,7 +605,7 @@ public static class Scenes
 		zukan.ScreenShot = Obj("ScreenShot", shot);
 		Add<UITexture>(zukan.ScreenShot);
 		Sprite("frame", zukan.ScreenShot, 0, 0);
-		zukan.btn_screenshot = Obj("Btn_ScreenShot", ui, 850, -480);
+		zukan.btn_screenshot = Obj("Btn_ScreenShot", zukan.Detail, 850, -480);
 		zukan.PictureLogo = Obj("PictureLogo", ui);
 		zukan.Tab = Obj("Tab", ui);
 		zukan.PockleTab = Obj("PockleTab", zukan.Tab, -25, 20);

@@ -23,12 +23,16 @@ public sealed class Play : IDisposable
 	}
 
 	// Opens Main as a returning player (or the first launch with playCount 1) at the given level.
-	public static Play Main(int level = 1, int playCount = 2, int points = 0)
+	public static Play InMain(int level = 1, int playCount = 2, int points = 0)
 	{
 		Play p = new Play();
 		PlayerPrefs.SetInt("KEY_PLAY_COUNT", playCount);
 		PlayerPrefs.SetInt("KEY_LEVEL", level);
 		PlayerPrefs.SetInt("KEY_POINT", points);
+		// Today's morning and night messages count as shown, so no test depends on the hour.
+		PlayerPrefs.SetInt("KEY_DAY", DateTime.Now.Day);
+		PlayerPrefs.SetInt("KEY_MORNING_MESSAGE_COUNT", 1);
+		PlayerPrefs.SetInt("KEY_NIGHT_MESSAGE_COUNT", 1);
 		p.Do("scene Main");
 		return p;
 	}
@@ -38,14 +42,26 @@ public sealed class Play : IDisposable
 		foreach (string c in commands) Player.Run(c);
 	}
 
-	public void Restart()
+	// Quits, lets the player change what is saved while away, and starts again.
+	public void Restart(Action away = null)
 	{
 		Application.Quit();
+		if (away != null) { away(); PlayerPrefs.Save(); }
 		Player.Boot(dir, language);
 	}
 
-	public GameObject Find(string name) { return GameObject.Find(name); }
-	public T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
+	// Any live scene object, shown or not, by name or by a path from a named object.
+	public GameObject Find(string path)
+	{
+		string[] parts = path.Split('/', 2);
+		foreach (GameObject go in Engine.Objects.Where(o => o.name == parts[0]))
+		{
+			Transform t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
+			if (t != null) return t.gameObject;
+		}
+		return null;
+	}
+	public T Get<T>(string name) where T : class { return Find(name).GetComponent<T>(); }
 	public T Common<T>() where T : class { return Get<T>("Common"); }
 	public string Text(string name) { return Get<UILabel>(name).text; }
 	public bool Logged(string part) { return Engine.log.Any(l => l.Contains(part)); }

@@ -328,6 +328,7 @@ namespace UnityEngine
 		{
 			if (quitting) return;
 			foreach (MonoBehaviour mb in Behaviours().ToArray()) Call(mb, "OnApplicationQuit", null);
+			Unload();
 			quitting = true;
 			Print("== quit ==");
 		}
