@@ -42,7 +42,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f, pitch = 1f;
-		public bool isPlaying { get; private set; }
+		internal bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
@@ -161,7 +161,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return fetch.IsCompleted; } }
+		internal bool isDone { get { return fetch.IsCompleted; } }
 		byte[] bytes { get { return fetch.Result; } }
 
 		public string text { get { return bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(bytes); } }

@@ -4,7 +4,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Host")]
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace UnityEngine
 {
@@ -55,7 +58,7 @@ namespace UnityEngine
 		public int layer;
 		internal bool inScene;
 
-		public GameObject(string name)
+		internal GameObject(string name)
 		{
 			this.name = name;
 			Attach(new Transform());
@@ -157,7 +160,7 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 
@@ -201,11 +204,7 @@ namespace UnityEngine
 
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public Collider collider { get { return gameObject.collider; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Light light { get { return gameObject.light; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 	}
 
 	public class Behaviour : Component

@@ -7,9 +7,9 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
-		public bool orthographic;
-		public float orthographicSize = 5f;
+		internal float fieldOfView = 60f;
+		internal bool orthographic;
+		internal float orthographicSize = 5f;
 
 		// The enabled camera tagged MainCamera.
 		public static Camera main
