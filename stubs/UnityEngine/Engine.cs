@@ -106,24 +106,24 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour mb) { return mb && mb.enabled && mb.gameObject && mb.gameObject.activeInHierarchy; }
 
-		internal static void Wake(MonoBehaviour mb, bool enable)
+		internal static void Wake(MonoBehaviour mb)
 		{
 			if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); }
-			if (enable && Live(mb)) Call(mb, "OnEnable", null);
+			if (Live(mb)) Call(mb, "OnEnable", null);
 		}
 
-		internal static void HierarchyActiveChanged(GameObject go, bool nowActive)
+		// Scripts whose object came into the active hierarchy wake; those that left it are disabled.
+		internal static void ActiveChanged(MonoBehaviour[] scripts, bool[] wasActive)
 		{
-			if (building) return;
-			foreach (MonoBehaviour mb in go.transform.GetComponentsInChildren<MonoBehaviour>())
+			for (int i = 0; i < scripts.Length; i++)
 			{
-				if (!mb.gameObject.activeInHierarchy && nowActive) continue;
-				if (nowActive) Wake(mb, true);
-				else if (mb.enabled && mb.awoken) Call(mb, "OnDisable", null);
+				bool now = scripts[i].gameObject.activeInHierarchy;
+				if (now && !wasActive[i]) Wake(scripts[i]);
+				else if (!now && wasActive[i] && scripts[i].enabled && scripts[i].awoken) Call(scripts[i], "OnDisable", null);
 			}
 		}
 
-		public static GameObject Clone(GameObject original)
+		internal static GameObject Clone(GameObject original)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Copy(original, null, map);
@@ -136,10 +136,9 @@ namespace UnityEngine
 					if (v is Object ov && map.TryGetValue(ov, out Object mapped)) f.SetValue(c, mapped);
 				}
 			}
-			copy.transform.SetParentLocal(null);
 			if (!building)
 				foreach (MonoBehaviour mb in copy.transform.GetComponentsInChildren<MonoBehaviour>())
-					if (mb.gameObject.activeInHierarchy) Wake(mb, true);
+					if (mb.gameObject.activeInHierarchy) Wake(mb);
 			return copy;
 		}
 

@@ -30,8 +30,7 @@ namespace UnityEngine
 		// Copies a GameObject with its children and its components' fields; the copy is live.
 		public static Object Instantiate(Object original)
 		{
-			if (original is GameObject go) return Engine.Clone(go);
-			return (Object)original.MemberwiseClone();
+			return Engine.Clone((GameObject)original);
 		}
 
 		// Acts at the end of the frame.
@@ -89,9 +88,11 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			if (active == value) return;
-			bool was = activeInHierarchy;
+			if (!inScene || Engine.building) { active = value; return; }
+			MonoBehaviour[] scripts = transform.GetComponentsInChildren<MonoBehaviour>();
+			bool[] wasActive = scripts.Select(m => m.gameObject.activeInHierarchy).ToArray();
 			active = value;
-			if (inScene && was != activeInHierarchy) Engine.HierarchyActiveChanged(this, !was);
+			Engine.ActiveChanged(scripts, wasActive);
 		}
 
 		public T GetComponent<T>() where T : class
@@ -117,7 +118,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(t);
 			Attach(c);
-			if (c is MonoBehaviour mb && inScene && activeInHierarchy && !Engine.building) Engine.Wake(mb, true);
+			if (c is MonoBehaviour mb && inScene && activeInHierarchy && !Engine.building) Engine.Wake(mb);
 			return c;
 		}
 
