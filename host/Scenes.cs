@@ -210,8 +210,6 @@ public static class Scenes
 		web.url_android_god = "file://" + Path.Combine(webFolder, "god.txt");
 		AddChangeTex(common);
 
-		GameObject rig = Obj("CameraRig", null, 0, 1, -3);
-		MainCamera(rig);
 		GameObject creature = Creature("TitlePockle", false);
 		Add<TitleCharacterMotion>(creature).myPockleNo = 1;
 		Touchable(Obj("FLOOR", null, 0, -5, 0), 40, 1, 40);
