@@ -78,6 +78,7 @@ public class PlayJobs
 		GameObject pockle = p.Find("pockle1");
 		p.Do("tap pockle1/BODY", "wait 1");
 		Assert.Equal(pockle, p.Find("CameraRig").GetComponent<MoveCamera>().targetPockle);
+		Assert.True(p.Find("AimingMark").activeSelf && p.Find("AimingOffBtn").activeSelf);
 		for (int i = 0; i < 5; i++) p.Do("tap pockle1/BODY", "wait 1");
 		Assert.Null(p.Find("pockle1"));
 		Assert.Equal(2, PlayerPrefs.GetInt("KEY_POCKLE_1"));
@@ -226,7 +227,10 @@ public class ItemAndRoomJobs
 		Assert.False(p.Find("ManualPanel").activeSelf);
 		p.Do("key escape");
 		Assert.True(p.Find("FinishPanel").activeSelf);
-		p.Do("send Common QuitApp");
+		p.Do("send Common OpenReviewPage", "send Common ScreenRotate");
+		Assert.True(p.Logged("OpenURL https://play.google.com/"));
+		Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+		p.Do("send Common ScreenRotate", "send Common QuitApp");
 		Assert.True(Engine.quitting);
 	}
 }
@@ -474,8 +478,12 @@ public class EndingAndSystemJobs
 		Assert.True(motion.isSweat);
 		Vector2 offset = p.Get<Renderer>("SkyWindow").material.mainTextureOffset;
 		Assert.True(offset.x > 0 && offset.y < 0);
-		p.Do("scene Title", "wait 10");
-		Assert.True(p.Get<Animator>("TitlePockle").GetFloat("Speed") >= 0);
+		p.Find("RainbowScreen").SetActive(true);
+		p.Do("wait 0.5");
+		Assert.True(p.Get<UITexture>("RainbowScreen").color.g > 0);
+		p.Do("scene Title", "wait 1");
+		Assert.Equal("pockle1", p.Get<Renderer>("TitlePockle/BODY").material.mainTexture.name);
+		Assert.True(p.Get<Animator>("TitlePockle").parameters.ContainsKey("Direction"));
 	}
 
 	[Fact]
