@@ -121,7 +121,7 @@ public static class Player
 		Frames(1);
 		Engine.SetPointer(false, point);
 		Frames(1);
-		if (clicked && clicked.transform.GetComponentsInChildren<MonoBehaviour>().Any(m => m.gameObject == clicked && m.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+		if (clicked && clicked.components.Any(c => c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
 			clicked.SendMessage("OnClick");
 	}
 

@@ -73,9 +73,9 @@ public static class Scenes
 	}
 
 	// A UI object the 2D camera's rays can hit: its collider's bounds are its scale.
-	static GameObject Touchable(GameObject go, float w, float h)
+	static GameObject Touchable(GameObject go, float w, float h, float d = 1)
 	{
-		go.transform.localScale = new Vector3(w, h, 1);
+		go.transform.localScale = new Vector3(w, h, d);
 		Add<Collider>(go);
 		return go;
 	}
@@ -213,13 +213,6 @@ public static class Scenes
 		GameObject creature = Creature("TitlePockle", false);
 		Add<TitleCharacterMotion>(creature).myPockleNo = 1;
 		Touchable(Obj("FLOOR", null, 0, -5, 0), 40, 1, 40);
-	}
-
-	static GameObject Touchable(GameObject go, float w, float h, float d)
-	{
-		go.transform.localScale = new Vector3(w, h, d);
-		Add<Collider>(go);
-		return go;
 	}
 
 	// ---------------------------------------------------------------- Tutorial
@@ -368,7 +361,6 @@ public static class Scenes
 		main.ItemWindow = itemWindow;
 		GameObject credit = Inactive(Sprite("CreditWindow", ui, 0, 0));
 		main.CreditWindow = credit;
-		main.CreditLogo = Obj("CreditLogo", credit);
 		main.PictureLogo = Obj("PictureLogo", ui);
 		GameObject shot = Obj("ScreenShotPanel", ui);
 		main.ScreenShot = Obj("ScreenShot", shot);
@@ -590,7 +582,6 @@ public static class Scenes
 		Label("PockleCaption", Sprite("BaseCaption", zukan.Detail, 0, -300), 0, 0);
 		zukan.heartPt = Label("HeartPt", zukan.Detail, 500, 300);
 		zukan.findPt = Label("FindPt", zukan.Detail, 500, 200);
-		zukan.pockleBackGround = Obj("PockleBackGround", zukan.Detail);
 		zukan.Arrow_pockle = Obj("Arrow_pockle", ui);
 		zukan.arrowLeft_pockle = Obj("ArrowLeft", zukan.Arrow_pockle, -900, 0);
 		zukan.arrowRight_pockle = Obj("ArrowRight", zukan.Arrow_pockle, 900, 0);

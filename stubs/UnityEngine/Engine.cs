@@ -144,14 +144,14 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject go = new GameObject(src.name, true) { tag = src.tag, layer = src.layer };
+			GameObject go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
 			map[src] = go;
+			map[src.transform] = go.transform;
 			foreach (Component c in src.components)
 			{
-				if (!c) continue;
+				if (!c || c is Transform) continue;
 				Component nc = (Component)Activator.CreateInstance(c.GetType());
-				if (!(c is Transform))
-					foreach (FieldInfo f in Fields(c.GetType())) f.SetValue(nc, f.GetValue(c));
+				foreach (FieldInfo f in Fields(c.GetType())) f.SetValue(nc, f.GetValue(c));
 				if (c is Renderer r) ((Renderer)nc).material = new Material { mainTexture = r.material.mainTexture, name = r.material.name };
 				if (c is Animator a) ((Animator)nc).parameters = new Dictionary<string, object>(a.parameters);
 				if (c is Behaviour b) ((Behaviour)nc).enabled = b.enabled;

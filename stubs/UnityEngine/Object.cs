@@ -65,13 +65,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		internal GameObject(string name, bool inScene)
-		{
-			this.name = name;
-			this.inScene = inScene;
-			if (inScene) Engine.objects.Add(this);
-		}
-
 		internal void Attach(Component c)
 		{
 			c.gameObject = this;
@@ -201,7 +194,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
