@@ -99,11 +99,19 @@ public static class Scenes
 		return mask;
 	}
 
-	// The creature model: Animator, child BODY and the bones down to the head's targets.
+	// The creatures' animator controller in its plainest form: the states the scripts name, each
+	// entered while the parameter the scripts set for it holds; the first that holds wins.
+	static readonly (string, string, string)[] PockleController = {
+		("Die", "Locomotion.Dying", null), ("Jump", "Locomotion.Jump", null), ("Dive", "Locomotion.Dive", null),
+		("Spray", "Locomotion.Spray", "spray"), ("BreakDance", "Locomotion.BreakDance", null),
+		("ClimbJump", "Locomotion.ClimbJump", null), ("Sleep", "Locomotion.Sleep", null),
+	};
+
+	// The creature model: Animator with its controller, child BODY and the bones down to the head's targets.
 	static GameObject Creature(string name, bool touchable)
 	{
 		GameObject model = Obj(name);
-		Add<Animator>(model);
+		Add<Animator>(model).controller = PockleController;
 		GameObject body = Obj("BODY", model, 0, 0.4f, 0);
 		body.transform.localScale = new Vector3(0.4f, 0.8f, 0.4f);
 		Add<Renderer>(body);

@@ -79,7 +79,12 @@ public class PlayJobs
 		p.Do("tap pockle1/BODY", "wait 1");
 		Assert.Equal(pockle, p.Find("CameraRig").GetComponent<MoveCamera>().targetPockle);
 		Assert.True(p.Find("AimingMark").activeSelf && p.Find("AimingOffBtn").activeSelf);
+		CharacterMotion motion = pockle.GetComponent<CharacterMotion>();
+		Animator animator = pockle.GetComponent<Animator>();
 		for (int i = 0; i < 5; i++) p.Do("tap pockle1/BODY", "wait 1");
+		// Sprayed, and the spray state's end cleared it.
+		Assert.False(motion.Single_Spray);
+		Assert.Equal(0, animator.parameters["Spray"]);
 		Assert.Null(p.Find("pockle1"));
 		Assert.Equal(2, PlayerPrefs.GetInt("KEY_POCKLE_1"));
 		int hearts = p.Common<TouchObj>().heartArea.transform.GetComponentsInChildren<Heart>().Length;

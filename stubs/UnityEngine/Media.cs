@@ -8,24 +8,33 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	// Keeps its parameters; the state machine is an asset, so the current state is a default one.
+	// Keeps its parameters. Its controller (an asset the scene gives) lists the states in order, each
+	// entered while its parameter is set (true or not 0); with none, the state is Locomotion.Idle.
+	// No transitions, timing, blending or root motion.
 	public class Animator : Behaviour
 	{
 		internal Dictionary<string, object> parameters = new Dictionary<string, object>();
+		internal (string parameter, string state, string tag)[] controller = { };
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			foreach (var s in controller)
+				if (parameters.TryGetValue(s.parameter, out object v) && !Equals(v, false) && !Equals(v, 0))
+					return new AnimatorStateInfo { name = s.state, tag = s.tag };
+			return new AnimatorStateInfo { name = "Locomotion.Idle" };
+		}
 		public bool IsInTransition(int layerIndex) { return false; }
 		public void MatchTarget(Vector3 matchPosition, Quaternion matchRotation, AvatarTarget targetBodyPart, MatchTargetWeightMask weightMask, float startNormalizedTime, float targetNormalizedTime) { }
 	}
 
 	public struct AnimatorStateInfo
 	{
-		const string DefaultState = "Locomotion.Idle";
-		public bool IsName(string name) { return name == DefaultState; }
-		public bool IsTag(string tag) { return false; }
+		internal string name, tag;
+		public bool IsName(string name) { return name == this.name; }
+		public bool IsTag(string tag) { return tag == this.tag; }
 	}
 
 	public enum AvatarTarget { Root }
