@@ -15,7 +15,7 @@ public static class DataLoader
 	public static Entity_Pockle LoadPockle()
 	{
 		Entity_Pockle data = new Entity_Pockle();
-		data.sheets.Add(new Entity_Pockle.Sheet { name = "Pockle", list = Rows<Entity_Pockle.Param>("Pockle.tsv") });
+		data.sheets.Add(new Entity_Pockle.Sheet { list = Rows<Entity_Pockle.Param>("Pockle.tsv") });
 		return data;
 	}
 
@@ -23,7 +23,7 @@ public static class DataLoader
 	{
 		Entity_Novel data = new Entity_Novel();
 		foreach (string sheet in new[] { "Tutorial", "Main", "Shop" })
-			data.sheets.Add(new Entity_Novel.Sheet { name = sheet, list = Rows<Entity_Novel.Param>("Novel_" + sheet + ".tsv") });
+			data.sheets.Add(new Entity_Novel.Sheet { list = Rows<Entity_Novel.Param>("Novel_" + sheet + ".tsv") });
 		return data;
 	}
 

@@ -236,15 +236,10 @@ public static class Scenes
 
 		GameObject rig = Obj("CameraRig", null, 0, 2, -6);
 		Add<TutorialMoveCamera>(rig);
-		Add<Rigidbody>(rig);
-		Touchable(rig, 0.5f, 0.5f, 0.5f);
-		Add<AudioSource>(rig);
 		MainCamera(rig);
 
 		GameObject creature = Creature("TutorialPockle", true);
-		TutorialCharacterMotion motion = Add<TutorialCharacterMotion>(creature);
-		motion.myPockleNo = 1;
-		motion.myPockleHeart = 9;
+		Add<TutorialCharacterMotion>(creature).myPockleHeart = 9;
 
 		TutorialScript script = Add<TutorialScript>(common);
 		script.transitMask = TransitMask(ui);
@@ -260,9 +255,7 @@ public static class Scenes
 		touch.Particle_sweat = Particle("Particle_sweat");
 		touch.Particle_smoke = Particle("Particle_smoke");
 		touch.Particle_spray = Particle("Particle_spray");
-		touch.Duck0 = Clip("duck0"); touch.Duck1 = Clip("duck1"); touch.Duck2 = Clip("duck2");
-		touch.Duck3 = Clip("duck3"); touch.Duck4 = Clip("duck4");
-		touch.Delete1 = Clip("delete1"); touch.Delete2 = Clip("delete2"); touch.Delete3 = Clip("delete3");
+		touch.Duck1 = Clip("duck1"); touch.Duck4 = Clip("duck4"); touch.Delete1 = Clip("delete1");
 		touch.spray = Clip("spray");
 	}
 
@@ -377,7 +370,6 @@ public static class Scenes
 		main.LevelUpPanel = Obj("LevelUpPanel", ui);
 		GameObject grid = Obj("Grid", main.LevelUpPanel);
 		Add<UIGrid>(grid);
-		main.LevelUp1 = Obj("LevelUp1", grid);
 		main.LevelUp2 = Inactive(Obj("LevelUp2", grid));
 		main.LevelUp3 = Inactive(Obj("LevelUp3", grid));
 		main.LevelUp4 = Inactive(Obj("LevelUp4", grid));
@@ -469,7 +461,6 @@ public static class Scenes
 		SoundManager sound = Add<SoundManager>(bgm);
 		sound.bgm = Clip("bgm"); sound.orgel = Clip("orgel"); sound.ending = Clip("ending");
 		sound.original = Clip("original"); sound.god = Clip("god"); sound.cameraSE = Clip("camera");
-		sound.COMMON = common;
 
 		MoveCamera move = Add<MoveCamera>(rig);
 		Add<Rigidbody>(rig);

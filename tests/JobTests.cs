@@ -259,7 +259,7 @@ public class ScreenJobs
 		Assert.False(p.Find("ScreenShotPanel").activeSelf);
 		p.Do("scene Zukan", "tap Entry1", "send Common TakePicture", "wait 0.1", "send Common ShareImage");
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(p.Logged("#"));
+		Assert.True(p.Logged("[Share] No.1 Belly Band #"));
 	}
 
 	[Fact]
@@ -485,7 +485,8 @@ public class EndingAndSystemJobs
 		Assert.True(offset.x > 0 && offset.y < 0);
 		p.Find("RainbowScreen").SetActive(true);
 		p.Do("wait 0.5");
-		Assert.True(p.Get<UITexture>("RainbowScreen").color.g > 0);
+		Color rainbow = p.Get<UITexture>("RainbowScreen").color;
+		Assert.True(rainbow.r <= 0.2f && rainbow.g > 0);
 		p.Do("scene Title", "wait 1");
 		Assert.Equal("pockle1", p.Get<Renderer>("TitlePockle/BODY").material.mainTexture.name);
 		Assert.True(p.Get<Animator>("TitlePockle").parameters.ContainsKey("Direction"));
