@@ -365,47 +365,46 @@ public class DebugBtn : MonoBehaviour {
 			
 			scrollPosition = GUI.BeginScrollView(new Rect(Screen.width-180, 60, 150, 385), scrollPosition, new Rect(0,0,100, 2000) );
 			if(GUI.Button(new Rect(0,0,120,40),"Jump")){
-				// The parent is read before the name check, so the current selection must exist
-				// and have a parent even when it is not BODY. The motion flag is only set when
-				// BODY, whose parent carries CharacterMotion, is selected.
-				GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
-				if (GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+				// The motion flag is only set when BODY, whose parent carries CharacterMotion, is
+				// selected.
+				if (GetComponent<TouchObj>().selectedGameObject != null && GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+					GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
 						player.GetComponent<CharacterMotion>().Single_Jump = true;
 				}
 			}
 			if(GUI.Button(new Rect(0,50,120,40),"Dive")){
-				GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
-				if (GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+				if (GetComponent<TouchObj>().selectedGameObject != null && GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+					GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
 					player.GetComponent<CharacterMotion>().Single_Dive = true;
 				}
 			}
 			if(GUI.Button(new Rect(0,100,120,40),"Climb")){
-				GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
-				if (GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+				if (GetComponent<TouchObj>().selectedGameObject != null && GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+					GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
 					player.GetComponent<CharacterMotion>().Climb = true;
 				}
 			}
 			if(GUI.Button(new Rect(0,150,120,40),"Prone")){
-				GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
-				if (GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+				if (GetComponent<TouchObj>().selectedGameObject != null && GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+					GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
 					player.GetComponent<CharacterMotion>().Prone = true;
 				}
 			}
 			if(GUI.Button(new Rect(0,200,120,40),"Sit")){
-				GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
-				if (GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+				if (GetComponent<TouchObj>().selectedGameObject != null && GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+					GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
 					player.GetComponent<CharacterMotion>().Sit = true;
 				}
 			}
 			if(GUI.Button(new Rect(0,250,120,40),"Sleep")){
-				GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
-				if (GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+				if (GetComponent<TouchObj>().selectedGameObject != null && GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+					GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
 					player.GetComponent<CharacterMotion>().Sleep = true;
 				}
 			}
 			if(GUI.Button(new Rect(0,300,120,40),"BreakDance")){
-				GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
-				if (GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+				if (GetComponent<TouchObj>().selectedGameObject != null && GetComponent<TouchObj>().selectedGameObject.name == "BODY") {
+					GameObject player = GetComponent<TouchObj>().selectedGameObject.transform.parent.gameObject;
 					player.GetComponent<CharacterMotion>().BreakDance = true;
 				}
 			}

@@ -422,6 +422,8 @@ public class MainScript : MonoBehaviour {
 		int imageHeight = 426;
 		int imageWidth = (int)(imageHeight*whiteRatio);
 		texture.SetDimensions(imageWidth,imageHeight);
+		// The previous shot's texture is not freed by garbage collection.
+		Destroy(texture.mainTexture);
 		texture.mainTexture = tmpTexture;
 		// フレーム
 		ScreenShot.transform.FindChild("frame").GetComponent<UISprite>().SetDimensions(texture.width+30, texture.height+30);

@@ -20,11 +20,19 @@ public class WebText : MonoBehaviour {
     /// text stays unchanged until its reply arrives.
     /// </summary>
     IEnumerator Start(){
+#if UNITY_IPHONE
+        WWW www_ad = new WWW(url_ad);
+#else
         WWW www_ad = new WWW(url_android_ad);
+#endif
         yield return www_ad;
         this.text_ad = www_ad.text;
 
+#if UNITY_IPHONE
+        WWW www_god = new WWW(url_god);
+#else
         WWW www_god = new WWW(url_android_god);
+#endif
         yield return www_god;
         this.text_god = www_god.text;
     }

@@ -394,6 +394,8 @@ public class ZukanScript : MonoBehaviour {
 		// gives 1.777, so 757 x 426.
 		int width = (int)(height * width_height);
         uitexture.SetDimensions(width, height);
+        // The previous shot's texture is not freed by garbage collection.
+        Destroy(uitexture.mainTexture);
         uitexture.mainTexture = screenShotTexture;
         Debug.Log("表示サイズは横：縦　＝　" + uitexture.width + "：" + uitexture.height);
 

@@ -458,6 +458,14 @@ public class EndingAndSystemJobs
 		Assert.True(p.Logged("[GA] event Main/Lv2/LevelUp/"));
 		p.Do("scene Zukan", "wait 0.1");
 		Assert.True(p.Logged("[GA] appview Zukan"));
+		// The next level's time counts from the saved level-up, not from the last play.
+		p.Restart(() =>
+		{
+			PlayerPrefs.SetInt("KEY_POINT", 1000);
+			PlayerPrefs.SetString("lastLevelUpTimeData", System.DateTime.UtcNow.AddHours(-1).Ticks.ToString());
+		});
+		p.Do("scene Main", "send Common AddLevel");
+		Assert.True(p.Logged("[GA] event Main/Lv3/LevelUp/360"));
 	}
 
 	[Fact]
