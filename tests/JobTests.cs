@@ -175,6 +175,9 @@ public class ItemAndRoomJobs
 		Assert.Equal(12, foods.Length);
 		foods[0].transform.position = new Vector3(0, 0.15f, 0);
 		foods[0].name = "snack";
+		// Nothing else may stand between the camera and the snack.
+		p.Find("PockleFolder").SetActive(false);
+		foreach (GameObject other in foods.Skip(1)) other.SetActive(false);
 		p.Do("tap snack", "wait 3");
 		Assert.Null(p.Find("snack"));
 		Assert.Equal(10, PlayerPrefs.GetInt("KEY_POINT"));
