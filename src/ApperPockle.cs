@@ -84,7 +84,7 @@ public class ApperPockle : MonoBehaviour
             int value = Mathf.FloorToInt(nextApperTime - countUp);
             timerMark.transform.GetComponentInChildren<UILabel>().text = ""+(value+1);
             // The bar assumes a 60-second full wait. With 48 seconds left, the fill is 0.8.
-            float a = ((float)value+1)/60f;
+            float a = (value+1)/60f;
 
             TimeBar.GetComponent<UISprite>().fillAmount = a;
 
@@ -119,8 +119,7 @@ public class ApperPockle : MonoBehaviour
         {
             pockleValueNow++;
             instantPockleNo = 36;
-            GameObject newPockle;
-            newPockle = Instantiate(pockleModel) as GameObject;
+            GameObject newPockle = Instantiate(pockleModel) as GameObject;
             newPockle.transform.parent = pockleFolder.transform;
             newPockle.name = "pockle" + instantPockleNo;
             GetComponent<ChangeTex>().SelectTexture(newPockle, instantPockleNo);
@@ -171,8 +170,7 @@ public class ApperPockle : MonoBehaviour
             }
 
             //ほんとに召喚
-            GameObject newPockle;
-            newPockle = Instantiate(pockleModel) as GameObject;
+            GameObject newPockle = Instantiate(pockleModel) as GameObject;
             newPockle.transform.parent = pockleFolder.transform;
             newPockle.name = "pockle" + instantPockleNo;
             GetComponent<ChangeTex>().SelectTexture(newPockle, instantPockleNo);
@@ -297,8 +295,7 @@ public class ApperPockle : MonoBehaviour
             pockleValueNow++;
             instantPockleNo = i;
 
-            GameObject newPockle;
-            newPockle = Instantiate(pockleModel) as GameObject;
+            GameObject newPockle = Instantiate(pockleModel) as GameObject;
             newPockle.transform.parent = pockleFolder.transform;
             newPockle.name = "pockle" + instantPockleNo;
             GetComponent<ChangeTex>().SelectTexture(newPockle, instantPockleNo);

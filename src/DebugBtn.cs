@@ -9,7 +9,6 @@ public class DebugBtn : MonoBehaviour {
 	public GameObject POCKLE;
 	public Vector2 scrollPosition = Vector2.zero;
 	public Vector2 scrollPos2 = Vector2.zero;
-	private bool boolUp;
 	public string pockleName;
 	public GameObject MainCamera;
 	/// <summary>

@@ -418,7 +418,7 @@ public class MainScript : MonoBehaviour {
 		//ScreenShotの大きさに合わせて、テクスチャを変更する
 		UITexture texture = ScreenShot.GetComponent<UITexture>();
 		// リサイズ
-		float whiteRatio = (float)Screen.width/(float)Screen.height;
+		float whiteRatio = (float)Screen.width/Screen.height;
 		int imageHeight = 426;
 		int imageWidth = (int)(imageHeight*whiteRatio);
 		texture.SetDimensions(imageWidth,imageHeight);

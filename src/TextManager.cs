@@ -222,7 +222,6 @@ public class TextManager : MonoBehaviour
 		{
 			NovelName_satoko.SetActive( false );
 			NovelName_pockle.SetActive( true );
-			NovelName_pockle.SetActive( true );
 			NovelBackground.GetComponent<UISprite>().spriteName = "novel_window2";
 		}
 		else if(nextName == "？？？？")

@@ -108,10 +108,9 @@ public class TutorialTouchObj : MonoBehaviour
 	void LookAtCam(){
 		float ObjY = selectedGameObject.transform.eulerAngles.y;
 		float CamY = Camera.main.transform.eulerAngles.y;
-		float ToCamY;
 		// This keeps the turn in (-180, 180]. For example, ObjY 30 and CamY 0 give 150, and ObjY 0
 		// and CamY 90 give 270, which becomes -90.
-		ToCamY = (180 - ObjY + CamY);
+		float ToCamY = 180 - ObjY + CamY;
 		if(ToCamY > 180){
 			ToCamY -= 360;
 		}

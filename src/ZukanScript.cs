@@ -218,10 +218,9 @@ public class ZukanScript : MonoBehaviour {
 		Detail.SetActive(true);
 		PockleScrollView.SetActive(false);
 		Arrow_pockle.SetActive(false);
-		GameObject gameobject = (GameObject)Instantiate(pockleModelData) as GameObject;
 		// Each call makes a new model. pockleNow holds only the latest one, and DeletePockle
 		// destroys that one.
-		pockleNow = gameobject;
+		pockleNow = (GameObject)Instantiate(pockleModelData);
 		GetComponent<ChangeTex>().SelectTextureFor2DCamera(pockleNow, ossanNo);
 
 		pockleName = "No." + No + " " + GetPockleName(No);
