@@ -84,9 +84,9 @@ public class ApperPockle : MonoBehaviour
             int value = Mathf.FloorToInt(nextApperTime - countUp);
             timerMark.transform.GetComponentInChildren<UILabel>().text = ""+(value+1);
             // The bar assumes a 60-second full wait. With 48 seconds left, the fill is 0.8.
-            float a = (value+1)/60f;
+            float fill = (value+1)/60f;
 
-            TimeBar.GetComponent<UISprite>().fillAmount = a;
+            TimeBar.GetComponent<UISprite>().fillAmount = fill;
 
             // The skip button stays hidden for the first 15 seconds. It is shown only while
             // countUp is between 15 and 16. After that it is not touched here, so pressing it

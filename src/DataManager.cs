@@ -439,13 +439,13 @@ public class DataManager : MonoBehaviour
 	//集まっているポッケルからランダム
 	public int RandamPockleNo()
 	{
-		int num;
+		int pockleNo;
 		// Draws only collected creatures (1 or more). Slot 1 is set to 1 on a fresh save, so on
 		// such a save there is always a match.
 		do{
-			num = UnityEngine.Random.Range(1, 37);
-		} while(pockleData[num] < 1);
-		return num;
+			pockleNo = UnityEngine.Random.Range(1, 37);
+		} while(pockleData[pockleNo] < 1);
+		return pockleNo;
 	}
 	
 	

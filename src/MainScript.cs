@@ -418,9 +418,9 @@ public class MainScript : MonoBehaviour {
 		//ScreenShotの大きさに合わせて、テクスチャを変更する
 		UITexture texture = ScreenShot.GetComponent<UITexture>();
 		// リサイズ
-		float whiteRatio = (float)Screen.width/Screen.height;
+		float aspectRatio = (float)Screen.width/Screen.height;
 		int imageHeight = 426;
-		int imageWidth = (int)(imageHeight*whiteRatio);
+		int imageWidth = (int)(imageHeight*aspectRatio);
 		texture.SetDimensions(imageWidth,imageHeight);
 		// The previous shot's texture is not freed by garbage collection.
 		Destroy(texture.mainTexture);
@@ -796,11 +796,11 @@ public class MainScript : MonoBehaviour {
 		// Drops 100 money models from above the scene. The "Money" tag is what identifies them as
 		// money.
 		for (int i = 1; i <= 100; i++) {
-			GameObject pocklemodel = (GameObject)Instantiate(MoneyModel);
-			pocklemodel.transform.parent = transform;
-			pocklemodel.transform.position = new Vector3(Random.Range(-2.0f, 2.0f), Random.Range(6.0f, 8.0f), Random.Range(-2.0f, 2.0f));
-			pocklemodel.transform.eulerAngles = new Vector3(Random.Range(0.0f, 360.0f), Random.Range(0.0f, 360.0f), Random.Range(0.0f, 360.0f));
-			pocklemodel.tag = "Money";
+			GameObject money = (GameObject)Instantiate(MoneyModel);
+			money.transform.parent = transform;
+			money.transform.position = new Vector3(Random.Range(-2.0f, 2.0f), Random.Range(6.0f, 8.0f), Random.Range(-2.0f, 2.0f));
+			money.transform.eulerAngles = new Vector3(Random.Range(0.0f, 360.0f), Random.Range(0.0f, 360.0f), Random.Range(0.0f, 360.0f));
+			money.tag = "Money";
 		}
 	}
 	
@@ -951,118 +951,118 @@ public class MainScript : MonoBehaviour {
 	
 	public Vector3 EndingCamPos(int no) {
 		// (0, 6, 0) is returned for any number outside 1 to 36.
-		Vector3 vector = new Vector3(0.0f, 6.0f, 0.0f);
+		Vector3 camPos = new Vector3(0.0f, 6.0f, 0.0f);
 		switch (no) {
 		case 1:
-			vector = new Vector3(5.50f, 1.00f, 7.10f);
+			camPos = new Vector3(5.50f, 1.00f, 7.10f);
 			break;
 		case 2:
-			vector = new Vector3(6.31f, 3.13f, 4.64f);
+			camPos = new Vector3(6.31f, 3.13f, 4.64f);
 			break;
 		case 3:
-			vector = new Vector3(1.06f, 2.48f, -5.40f);
+			camPos = new Vector3(1.06f, 2.48f, -5.40f);
 			break;
 		case 4:
-			vector = new Vector3(-0.85f, 1.97f, -0.55f);
+			camPos = new Vector3(-0.85f, 1.97f, -0.55f);
 			break;
 		case 5:
-			vector = new Vector3(-6.15f, 2.00f, -5.77f);
+			camPos = new Vector3(-6.15f, 2.00f, -5.77f);
 			break;
 		case 6:
-			vector = new Vector3(-3.69f, 2.13f, -7.27f);
+			camPos = new Vector3(-3.69f, 2.13f, -7.27f);
 			break;
 		case 7:
-			vector = new Vector3(6.18f, 3.15f, -4.84f);
+			camPos = new Vector3(6.18f, 3.15f, -4.84f);
 			break;
 		case 8:
-			vector = new Vector3(5.76f, 1.53f, -4.69f);
+			camPos = new Vector3(5.76f, 1.53f, -4.69f);
 			break;
 		case 9:
-			vector = new Vector3(-6.98f, 3.79f, 1.49f);
+			camPos = new Vector3(-6.98f, 3.79f, 1.49f);
 			break;
 		case 10:
-			vector = new Vector3(-0.45f, 0.19f, -6.72f);
+			camPos = new Vector3(-0.45f, 0.19f, -6.72f);
 			break;
 		case 11:
-			vector = new Vector3(6.28f, 5.71f, 0.34f);
+			camPos = new Vector3(6.28f, 5.71f, 0.34f);
 			break;
 		case 12:
-			vector = new Vector3(-5.54f, 3.28f, 3.87f);
+			camPos = new Vector3(-5.54f, 3.28f, 3.87f);
 			break;
 		case 13:
-			vector = new Vector3(6.32f, 3.63f, 8.62f);
+			camPos = new Vector3(6.32f, 3.63f, 8.62f);
 			break;
 		case 14:
-			vector = new Vector3(5.81f, 4.50f, -2.79f);
+			camPos = new Vector3(5.81f, 4.50f, -2.79f);
 			break;
 		case 15:
-			vector = new Vector3(-2.56f, 0.19f, -6.70f);
+			camPos = new Vector3(-2.56f, 0.19f, -6.70f);
 			break;
 		case 16:
-			vector = new Vector3(5.93f, 1.55f, 1.60f);
+			camPos = new Vector3(5.93f, 1.55f, 1.60f);
 			break;
 		case 17:
-			vector = new Vector3(6.13f, 0.93f, 8.49f);
+			camPos = new Vector3(6.13f, 0.93f, 8.49f);
 			break;
 		case 18:
-			vector = new Vector3(5.29f, 0.51f, -3.99f);
+			camPos = new Vector3(5.29f, 0.51f, -3.99f);
 			break;
 		case 19:
-			vector = new Vector3(6.48f, 2.44f, -3.66f);
+			camPos = new Vector3(6.48f, 2.44f, -3.66f);
 			break;
 		case 20:
-			vector = new Vector3(-6.50f, 6.76f, 5.50f);
+			camPos = new Vector3(-6.50f, 6.76f, 5.50f);
 			break;
 		case 21:
-			vector = new Vector3(-5.48f, 1.75f, 2.80f);
+			camPos = new Vector3(-5.48f, 1.75f, 2.80f);
 			break;
 		case 22:
-			vector = new Vector3(5.98f, 4.28f, -4.75f);
+			camPos = new Vector3(5.98f, 4.28f, -4.75f);
 			break;
 		case 23:
-			vector = new Vector3(4.24f, 0.85f, -8.80f);
+			camPos = new Vector3(4.24f, 0.85f, -8.80f);
 			break;
 		case 24:
-			vector = new Vector3(-7.07f, 2.18f, 0.02f);
+			camPos = new Vector3(-7.07f, 2.18f, 0.02f);
 			break;
 		case 25:
-			vector = new Vector3(-6.38f, 0.13f, 6.19f);
+			camPos = new Vector3(-6.38f, 0.13f, 6.19f);
 			break;
 		case 26:
-			vector = new Vector3(-5.92f, 3.10f, 5.18f);
+			camPos = new Vector3(-5.92f, 3.10f, 5.18f);
 			break;
 		case 27:
-			vector = new Vector3(5.61f, 2.35f, -1.83f);
+			camPos = new Vector3(5.61f, 2.35f, -1.83f);
 			break;
 		case 28:
-			vector = new Vector3(-6.91f, 3.71f, -4.18f);
+			camPos = new Vector3(-6.91f, 3.71f, -4.18f);
 			break;
 		case 29:
-			vector = new Vector3(5.26f, 2.28f, -6.91f);
+			camPos = new Vector3(5.26f, 2.28f, -6.91f);
 			break;
 		case 30:
-			vector = new Vector3(0.0f, 2.0f, -6.00f);
+			camPos = new Vector3(0.0f, 2.0f, -6.00f);
 			break;
 		case 31:
-			vector = new Vector3(6.2f, 1.6f, -2.6f);
+			camPos = new Vector3(6.2f, 1.6f, -2.6f);
 			break;
 		case 32:
-			vector = new Vector3(-6.09f, 0.27f, -9.23f);
+			camPos = new Vector3(-6.09f, 0.27f, -9.23f);
 			break;
 		case 33:
-			vector = new Vector3(2.19f, 3.38f, 9.65f);
+			camPos = new Vector3(2.19f, 3.38f, 9.65f);
 			break;
 		case 34:
-			vector = new Vector3(5.61f, 7.26f, -0.05f);
+			camPos = new Vector3(5.61f, 7.26f, -0.05f);
 			break;
 		case 35:
-			vector = new Vector3(5.00f, 5.86f, -1.95f);
+			camPos = new Vector3(5.00f, 5.86f, -1.95f);
 			break;
 		case 36:
-			vector = new Vector3(0.4f, 4.12f, 0.0f);
+			camPos = new Vector3(0.4f, 4.12f, 0.0f);
 			break;
 		}
-		return vector;
+		return camPos;
 	}
 
 	void PlayCoinSE() {

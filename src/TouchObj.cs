@@ -288,16 +288,16 @@ public class TouchObj : MonoBehaviour {
 	public void createHeart(int value){
 		// A value of zero or less creates no hearts.
 		for(int i=1;i<=value;i++){
-			GameObject particle_obj_make = Instantiate(Heart_prefab) as GameObject;
+			GameObject heart = Instantiate(Heart_prefab) as GameObject;
 			//ランダム位置へ移動
-			float pos_x = heartArea.GetComponent <UISprite>().width;
-			float pos_y = heartArea.GetComponent <UISprite>().height;
-			float x = Random.Range(-pos_x/2,pos_x/2);
+			float areaWidth = heartArea.GetComponent <UISprite>().width;
+			float areaHeight = heartArea.GetComponent <UISprite>().height;
+			float x = Random.Range(-areaWidth/2,areaWidth/2);
 			// The -50 shifts the random spot below the centre of heartArea. Positions are local to
 			// the heart's parent.
-			float y = Random.Range(-pos_y/2,pos_y/2) -50;
-			iTween.MoveTo(particle_obj_make, iTween.Hash("x",x, "y",  y,"easeType", "easeInOutQuad", "Time", 0.5,"islocal", true));
-			iTween.ShakeScale(particle_obj_make, iTween.Hash("amount",Vector3.one*1 ));
+			float y = Random.Range(-areaHeight/2,areaHeight/2) -50;
+			iTween.MoveTo(heart, iTween.Hash("x",x, "y",  y,"easeType", "easeInOutQuad", "Time", 0.5,"islocal", true));
+			iTween.ShakeScale(heart, iTween.Hash("amount",Vector3.one*1 ));
 		}
 	}
 }
